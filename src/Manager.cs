@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent singleton with no behaviour of its own; only the first instance registers.
+/// </summary>
+public class Manager : MonoBehaviour {
+
+    #region singleton
+	private static Manager mInst;
+	public static Manager instance{ get { return mInst ; } } //retourne l'instance
+	void Awake(){
+		if( mInst == null ) mInst = this; //si je suis le seul je m'instancie
+		DontDestroyOnLoad(gameObject); //je ne veux pas me faire detruire entre les scenes
+	}
+    #endregion
+
+	void Start () {
+	
+	}
+}
