@@ -25,14 +25,14 @@ public class CardMemory : MonoBehaviour
     bool gamePaused;
 	void Start ()
     {
-        Events.instance.GameStartEvent += new GameStartHandler(onGameStart);
-        Events.instance.GameStopEvent += new GameStopHandler(onGameStop);
+        Events.instance.GameStartEvent += new Events.GameStartHandler(onGameStart);
+        Events.instance.GameStopEvent += new Events.GameStopHandler(onGameStop);
     }
 
     void OnDestroy()
     {
-        Events.instance.GameStartEvent -= new GameStartHandler(onGameStart);
-        Events.instance.GameStopEvent -= new GameStopHandler(onGameStop);
+        Events.instance.GameStartEvent -= new Events.GameStartHandler(onGameStart);
+        Events.instance.GameStopEvent -= new Events.GameStopHandler(onGameStop);
     }
 
 

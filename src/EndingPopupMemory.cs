@@ -53,9 +53,9 @@ public class EndingPopupMemory : MonoBehaviour
 
 		difficulty.text = GameManager.instance.difficulty.ToString () + " :";
 
-		// Medal enum values from 0 up to count are used both as indices and as child names, so
+		// Medal enum values from 0 up to NONE are used both as indices and as child names, so
 		// each objective child must be named exactly like its enum value.
-		for (int i=0; i<(int)ScoreManager.Medal.count; i++) {
+		for (int i=0; i<(int)ScoreManager.Medal.NONE; i++) {
 			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text = "<" + ScoreManager.instance.getGoalMedal ((ScoreManager.Medal)i).ToString () + ""; 	
 		}
 
@@ -101,7 +101,7 @@ public class EndingPopupMemory : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		// Counts down from bronze to 0, lighting every medal at or worse than the one won; a lower
 		// enum value means a better medal. With medalWon above bronze nothing lights.
-		for (int i=(int)ScoreManager.Medal.bronze; i>=0; i--) {	
+		for (int i=(int)ScoreManager.Medal.BRONZE; i>=0; i--) {	
 			if (((int)ScoreUI.instance.medalWon)<=i) {
 				UISprite medal = medalRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UISprite>();
 				medal.color = Color.white;

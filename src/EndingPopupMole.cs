@@ -44,7 +44,7 @@ public class EndingPopupMole : MonoBehaviour
 		
 		// Each objective child must be named after its Medal enum value, since FindChild looks it
 		// up by that string.
-		for (int i=0; i<(int)ScoreManager.Medal.count; i++) {
+		for (int i=0; i<(int)ScoreManager.Medal.NONE; i++) {
 			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text =  ScoreManager.instance.getGoalMedal((ScoreManager.Medal)i).ToString ()+" pts"; 	
 		}
 		
@@ -88,7 +88,7 @@ public class EndingPopupMole : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		// Counts from bronze down to 0; every medal whose index is at or above medalWon lights up,
 		// so winning a better medal also lights the lesser ones.
-		for (int i=(int)ScoreManager.Medal.bronze; i>=0; i--) {	
+		for (int i=(int)ScoreManager.Medal.BRONZE; i>=0; i--) {	
 			if (((int)ScoreUI.instance.medalWon)<=i) {
 				UISprite medal = medalRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UISprite>();
 				medal.color = Color.white;

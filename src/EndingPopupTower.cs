@@ -41,7 +41,7 @@ public class EndingPopupTower : MonoBehaviour
 		
 		// Objective children are found by the Medal enum names, so renaming one in the scene
 		// breaks this lookup.
-		for (int i=0; i<(int)ScoreManager.Medal.count; i++) {
+		for (int i=0; i<(int)ScoreManager.Medal.NONE; i++) {
 			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text =""+ ScoreManager.instance.getGoalMedal((ScoreManager.Medal)i).ToString ()+" pts"; 	
 		}
 		
@@ -86,7 +86,7 @@ public class EndingPopupTower : MonoBehaviour
 	IEnumerator coroutine_AnimEnd(){
 		yield return new WaitForSeconds(1.5f);
 		// Reveals from bronze down to the medal won; a medalWon above bronze lights none.
-		for (int i=(int)ScoreManager.Medal.bronze; i>=0; i--) {	
+		for (int i=(int)ScoreManager.Medal.BRONZE; i>=0; i--) {	
 			if (((int)ScoreUI.instance.medalWon)<=i) {
 				UISprite medal = medalRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UISprite>();
 				medal.color = Color.white;

@@ -34,7 +34,7 @@ public class EngindPopupSliding : MonoBehaviour
 		miniature.spriteName=GameObject.Find ("SlidingPuzzle").GetComponent<SlidingPuzzleManager>().snapshotID;
 		
 		
-		for(int i=0;i<(int)ScoreManager.Medal.count;i++){
+		for(int i=0;i<(int)ScoreManager.Medal.NONE;i++){
 			// Goals are time limits, so they are shown with "<" and the manager's own string
 			// formatting.
 			objectiveRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UILabel>().text ="<"+ ScoreManager.instance.getMedalGoalToString((ScoreManager.Medal)i).ToString(); 
@@ -50,7 +50,7 @@ public class EngindPopupSliding : MonoBehaviour
 	IEnumerator coroutine_AnimEnd(){
 		yield return new WaitForSeconds(1.5f);
 		// Lights every medal from bronze down to the one won, half a second apart.
-		for(int i=(int)ScoreManager.Medal.bronze;i>=0;i--){	
+		for(int i=(int)ScoreManager.Medal.BRONZE;i>=0;i--){	
 			if(((int)ScoreUI.instance.medalWon)<=i){
 				UISprite medal = medalRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UISprite>();
 				medal.color = Color.white;

@@ -71,20 +71,20 @@ public class ScoreManager : MonoBehaviour
         }
         // Handlers are removed again in OnDestroy so a later scene's events do not reach this
         // destroyed manager.
-        Events.instance.LifeLostEvent += new LifeLostHandler(loseLife);
-        Events.instance.ComboBreakerEvent += new ComboBreakerHandler(breakCombo);
-        Events.instance.ComboGainEvent += new ComboGainHandler(gainCombo);
-        Events.instance.ScoreGainEvent += new ScoreGainHandler(addScore);
+        Events.instance.LifeLostEvent += new Events.LifeLostHandler(loseLife);
+        Events.instance.ComboBreakerEvent += new Events.ComboBreakerHandler(breakCombo);
+        Events.instance.ComboGainEvent += new Events.ComboGainHandler(gainCombo);
+        Events.instance.ScoreGainEvent += new Events.ScoreGainHandler(addScore);
 
         ScoreUI.instance.refresh();
     }
 
     void OnDestroy()
     {
-        Events.instance.LifeLostEvent -= new LifeLostHandler(loseLife);
-        Events.instance.ComboBreakerEvent -= new ComboBreakerHandler(breakCombo);
-        Events.instance.ComboGainEvent -= new ComboGainHandler(gainCombo);
-        Events.instance.ScoreGainEvent -= new ScoreGainHandler(addScore);
+        Events.instance.LifeLostEvent -= new Events.LifeLostHandler(loseLife);
+        Events.instance.ComboBreakerEvent -= new Events.ComboBreakerHandler(breakCombo);
+        Events.instance.ComboGainEvent -= new Events.ComboGainHandler(gainCombo);
+        Events.instance.ScoreGainEvent -= new Events.ScoreGainHandler(addScore);
     }
 
     void Update()
