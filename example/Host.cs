@@ -165,7 +165,8 @@ public class Host
 
 	/// <summary>
 	/// Prints the active labels, sprites and textures (with their colour when not plain white)
-	/// and the objects that can be tapped, of the whole screen or below one object.
+	/// and the objects that can be tapped with their screen point, of the whole screen or below
+	/// one object.
 	/// </summary>
 	public void look(GameObject root, bool named)
 	{
@@ -187,7 +188,7 @@ public class Host
 			}
 			if (go.renderer != null && go.renderer.enabled && go.renderer.material.mainTexture != null)
 				Engine.log("texture " + go.name + ": " + go.renderer.material.mainTexture.name);
-			if (canTap(go)) Engine.log("tap " + go.name);
+			if (canTap(go)) Engine.log("tap " + go.name + " at " + (Vector2)screenPoint(go));
 		}
 	}
 

@@ -15,6 +15,7 @@ public static partial class Scenes
 		Engine.register("Video", video);
 		Engine.register("MainMenu", mainMenu);
 		Engine.register("Gallery", gallery);
+		Engine.register("SlidingPuzzle", slidingPuzzle);
 	}
 
 	#region helpers
@@ -109,6 +110,7 @@ public static partial class Scenes
 		uiCamera.AddComponent<UICamera>();
 		guiManager.atlasList = new List<UIAtlas>();
 		guiManager.UIElements.Add(parentalControl());
+		popups(guiManager.UIElements);
 
 		obj("SoundManager").AddComponent<SoundManager>();
 		obj("GalleryManager").AddComponent<GalleryManager>();
