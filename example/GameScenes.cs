@@ -275,3 +275,68 @@ public static partial class Scenes
 		hint.keyMulti = "SlidingPuzzle_Hint_Multi";
 	}
 }
+
+public static partial class Scenes
+{
+	static void memory()
+	{
+		scoreManager(ScoreManager.GoalType.SCORENEG, 0, 0, 0);
+		GameObject level = obj("Memory");
+		GameObject cards = obj("Cards", level);
+
+		GameObject tweener = obj("CardTweener");
+		CardTweener flip = tweener.AddComponent<CardTweener>();
+		flip.timeDestroy = 0.6f;
+		flip.timeFlip = 0.5f;
+		flip.heightJump = 20f;
+		TweenPosition jump = tweener.AddComponent<TweenPosition>();
+		jump.style = UITweener.Style.PingPong;
+		jump.duration = 0.3f;
+		Engine.prefab(tweener);
+
+		GameObject model = obj("Card");
+		model.AddComponent<BoxCollider>().size = new Vector3(100, 140, 1);
+		CardMemory card = model.AddComponent<CardMemory>();
+		card.cardTweener = tweener;
+		card.face = obj("Face", model);
+		card.face.transform.localRotation = Quaternion.Euler(0, 180, 0);
+		card.face.AddComponent<Renderer>();
+		card.back = obj("Back", model);
+		card.back.AddComponent<Renderer>().material.mainTexture = picture("card_back");
+		model.AddComponent<UIButtonMessage>().functionName = "selection";
+		Engine.prefab(model);
+
+		MemoryManager manager = level.AddComponent<MemoryManager>();
+		manager.cardModel = model;
+		manager.cardHole = Engine.prefab(sprite("CardHole", null, "card_hole").gameObject);
+		manager.cardContener = cards;
+		manager.numberOfPlaceDifficulty = new GameObject[3];
+		int row = 0;
+		for (int d = 0; d < 3; d++)
+		{
+			manager.numberOfPlaceDifficulty[d] = obj("Places" + (GameManager.Difficulty)d, level);
+			for (int end = row + (d == 0 ? 2 : 1); row < end; row++)
+				for (int column = 0; column < 4; column++)
+					obj("Place", manager.numberOfPlaceDifficulty[d]).transform.localPosition = new Vector3(-225 + 150 * column, 225 - 150 * row, 0);
+		}
+		manager.lengthBonus = new[] { 3f, 2.5f, 2f };
+		manager.numberOfCardPerLine = 4;
+		manager.randomValue = 20;
+		manager.cards = new List<Texture2D>();
+		for (int i = 1; i <= 6; i++) manager.cards.Add(picture("memory_0" + i));
+		manager.goodCard = picture("memory_bonus");
+		manager.badCard = picture("memory_penalty");
+		manager.timeBeforeHideCard = 1f;
+		manager.sound = sounds("memory_good", "memory_bad", "memory_bonus", "memory_malus");
+
+		ScoreUI ui = hud("Memory");
+		ui.blockAt1000 = true;
+		ui.timeBeforeVideo = 1f;
+		ui.displayWin = true;
+		UITurn turn = obj("UITurn").AddComponent<UITurn>();
+		turn.turnPanel1 = label("TurnP1", turn.gameObject, "Turn_P1").gameObject;
+		turn.turnPanel2 = label("TurnP2", turn.gameObject, "Turn_P2").gameObject;
+		turn.turnPanel1.SetActive(false);
+		turn.turnPanel2.SetActive(false);
+	}
+}

@@ -164,9 +164,9 @@ public class Host
 	}
 
 	/// <summary>
-	/// Prints the active labels, sprites and textures (with their colour when not plain white)
-	/// and the objects that can be tapped with their screen point, of the whole screen or below
-	/// one object.
+	/// Prints the active labels, sprites and textures (with their colour when not plain white;
+	/// a renderer only when it faces the camera) and the objects that can be tapped with their
+	/// screen point, of the whole screen or below one object.
 	/// </summary>
 	public void look(GameObject root, bool named)
 	{
@@ -186,7 +186,7 @@ public class Host
 				else if (widget is UISprite) Engine.log("sprite " + go.name + ": " + ((UISprite)widget).spriteName + shade);
 				else if (widget is UITexture) Engine.log("texture " + go.name + ": " + textureName(((UITexture)widget).mainTexture) + shade);
 			}
-			if (go.renderer != null && go.renderer.enabled && go.renderer.material.mainTexture != null)
+			if (go.renderer != null && go.renderer.enabled && go.renderer.material.mainTexture != null && go.transform.forward.z > 0)
 				Engine.log("texture " + go.name + ": " + go.renderer.material.mainTexture.name);
 			if (canTap(go)) Engine.log("tap " + go.name + " at " + (Vector2)screenPoint(go));
 		}

@@ -16,6 +16,7 @@ public static partial class Scenes
 		Engine.register("MainMenu", mainMenu);
 		Engine.register("Gallery", gallery);
 		Engine.register("SlidingPuzzle", slidingPuzzle);
+		Engine.register("Memory", memory);
 	}
 
 	#region helpers
