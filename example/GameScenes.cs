@@ -340,3 +340,84 @@ public static partial class Scenes
 		turn.turnPanel2.SetActive(false);
 	}
 }
+
+public static partial class Scenes
+{
+	/// <summary>
+	/// Effects that play where they are made and go away after a while.
+	/// </summary>
+	static GameObject effect(string name, string spriteName, float life)
+	{
+		GameObject fx = sprite(name, null, spriteName).gameObject;
+		Translate drift = fx.AddComponent<Translate>();
+		drift.direction = Vector3.up;
+		drift.islocal = true;
+		drift.destroyThisTimed = life;
+		return Engine.prefab(fx);
+	}
+
+	/// <summary>
+	/// The characters' sprite names are indexes into the manager's image arrays: 0 and 1 good,
+	/// 2 bad, 3 bonus.
+	/// </summary>
+	static void whackAMole()
+	{
+		ScoreManager scores = scoreManager(ScoreManager.GoalType.SCORE, 600, 400, 200);
+		scores.timeGame = 60f;
+		scores.timeForCombo = 2f;
+		GameObject level = obj("WhackAMole");
+		GameObject field = obj("Field", level);
+
+		MoleManager manager = level.AddComponent<MoleManager>();
+		SmokeEffect smoke = obj("SmokeEffect", level).AddComponent<SmokeEffect>();
+		smoke.smokeObject = effect("Smoke", "smoke", 1.5f);
+		smoke.shakeRoot = field;
+		smoke.percentDisplay = new Vector2(0.6f, 0.6f);
+		smoke.timeSmoke = 2f;
+		smoke.frequenceSmoke = 0.3f;
+		manager.smokeEffect = smoke.gameObject;
+		manager.losingRatioPerTimeStep = 0.1f;
+		manager.minRatio = 0.5f;
+		manager.feverRatio = 0.3f;
+		manager.timeStep = 10f;
+		manager.timeBeforeEndFever = 10f;
+		manager.scaleSlowDown = 1f;
+		manager.timeSlowDown = 2f;
+		manager.sound = sounds("mole_hit", "mole_bonus", "mole_malus");
+		manager.indexRatioImage = new[] { 0.8f, 0.8f, 0.9f, 0.7f };
+		manager.indexWidthImage = new[] { 0.7f, 0.7f, 0.8f, 0.6f };
+
+		for (int i = 0; i < 6; i++)
+		{
+			UISprite mole = sprite("Mole", field, "0");
+			mole.width = mole.height = 200;
+			mole.fillAmount = 0.8f;
+			mole.transform.localPosition = new Vector3(-300 + 300 * (i % 3), 150 - 300 * (i / 3), 0);
+			mole.gameObject.AddComponent<BoxCollider>();
+			mole.gameObject.AddComponent<TweenColor>().enabled = false;
+			MoleApparition apparition = mole.gameObject.AddComponent<MoleApparition>();
+			apparition.moleManager = manager;
+			apparition.refreshPeriod = 1f;
+			apparition.chanceToAppearOnPeriod = 40f;
+			apparition.lenghtStandUpDifficulty = new[] { 2f, 1.5f, 1f };
+			apparition.speedMoveUpAnim = apparition.speedMoveDownAnim = 0.3f;
+			apparition.moveUpAnim = apparition.moveDownAnim = iTween.EaseType.easeOutQuad;
+			MoleCharacter character = mole.gameObject.AddComponent<MoleCharacter>();
+			character.goodCharacters = new List<Texture2D> { picture("0", 200, 200), picture("1", 200, 200) };
+			character.badCharacters = new List<Texture2D> { picture("2", 200, 200) };
+			character.bonusCharacters = new List<Texture2D> { picture("3", 200, 200) };
+			character.chanceToBeBadDifficulty = new[] { 15f, 20f, 25f };
+			character.chanceToBeBonusDifficulty = new[] { 10f, 8f, 5f };
+			mole.gameObject.AddComponent<MoleCollider>();
+			mole.gameObject.AddComponent<UIButtonMessage>().functionName = "tap";
+		}
+
+		PlayFX fx = obj("PlayFX", level).AddComponent<PlayFX>();
+		fx.fxs = new List<GameObject> { effect("Baffe", "fx_baffe", 0.5f), effect("Explosion", "fx_explosion", 0.5f), effect("Slowmotion", "fx_slowmotion", 1f) };
+
+		ScoreUI ui = hud("WhackAMole");
+		ui.timerDecrease = true;
+		AnimWhackAMole anim = obj("AnimWhackAMole").AddComponent<AnimWhackAMole>();
+		characters(anim.gameObject, out anim.characP1, out anim.characP2, out anim.panelP1, out anim.panelP2);
+	}
+}

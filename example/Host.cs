@@ -180,7 +180,7 @@ public class Host
 			if (root != null && !below(go.transform, root.transform)) continue;
 			foreach (UIWidget widget in go.GetComponents<UIWidget>())
 			{
-				if (!widget.enabled) continue;
+				if (!widget.enabled || (widget is UISprite && ((UISprite)widget).fillAmount <= 0)) continue;
 				string shade = widget.color == Color.white ? "" : " " + widget.color;
 				if (widget is UILabel) Engine.log("label " + go.name + ": " + ((UILabel)widget).text + shade);
 				else if (widget is UISprite) Engine.log("sprite " + go.name + ": " + ((UISprite)widget).spriteName + shade);

@@ -17,6 +17,7 @@ public static partial class Scenes
 		Engine.register("Gallery", gallery);
 		Engine.register("SlidingPuzzle", slidingPuzzle);
 		Engine.register("Memory", memory);
+		Engine.register("WhackAMole", whackAMole);
 	}
 
 	#region helpers

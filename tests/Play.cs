@@ -13,6 +13,7 @@ public sealed class Play : IDisposable
 	public readonly StringWriter output = new StringWriter();
 	public readonly string prefs;
 	public Host host;
+	public readonly System.Text.StringBuilder transcript = new System.Text.StringBuilder();
 
 	public Play(string prefsFile = null)
 	{
@@ -25,6 +26,7 @@ public sealed class Play : IDisposable
 	{
 		output.GetStringBuilder().Clear();
 		foreach (string line in lines) host.execute(line);
+		transcript.Append(output);
 		return output.ToString();
 	}
 
