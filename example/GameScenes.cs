@@ -421,3 +421,109 @@ public static partial class Scenes
 		characters(anim.gameObject, out anim.characP1, out anim.characP2, out anim.panelP1, out anim.panelP2);
 	}
 }
+
+public static partial class Scenes
+{
+	static GameObject skyPrefab(string name)
+	{
+		GameObject sky = sprite(name, null, name.ToLower()).gameObject;
+		sky.SetActive(false);
+		return Engine.prefab(sky);
+	}
+
+	/// <summary>
+	/// A side per player: its root with TowerManager (tapped to drop the dog) and
+	/// TowerMultiScoreUI, its camera with the sky two levels down, the swinging rope, the tower on
+	/// its base block, and the railings.
+	/// </summary>
+	static void tower()
+	{
+		Physics.gravity = new Vector3(0, -800, 0);
+		scoreManager(ScoreManager.GoalType.SCORE, 300, 150, 60);
+
+		GameObject dog = obj("Dog");
+		dog.transform.localScale = new Vector3(80, 60, 1);
+		dog.AddComponent<TowerBlock>();
+		DogPilot pilot = dog.AddComponent<DogPilot>();
+		dog.AddComponent<Rigidbody>().useGravity = false;
+		dog.AddComponent<BoxCollider>();
+		pilot.dog = sprite("DogSprite", dog, "dog_hang");
+		pilot.dog.gameObject.AddComponent<UISpriteAnimation>().enabled = false;
+		pilot.parachute = sprite("Parachute", dog, "parachute").gameObject;
+		pilot.spriteAnimName = "dog_happy_";
+		pilot.spriteMissName = "dog_miss";
+		pilot.spriteDeadName = "dog_dead";
+		pilot.fallPerSecond = 200f;
+		pilot.speedDecal = 0.1f;
+		Engine.prefab(dog);
+		GameObject sky = skyPrefab("Sky");
+		List<GameObject> skyObjects = new List<GameObject> { skyPrefab("Cloud1"), skyPrefab("Cloud2"), skyPrefab("Zeppelin") };
+
+		ScoreUI ui = hud("Tower");
+		GameObject slider = obj("Slider", ui.P2Root);
+		GameObject[] cases = { obj("CasesP1", slider), obj("CasesP2", slider) };
+		foreach (GameObject root in cases)
+			for (int i = 1; i <= 5; i++) sprite("" + i, root, "case");
+
+		TowerManager[] managers = new TowerManager[2];
+		for (int p = 1; p <= 2; p++)
+		{
+			GameObject root = obj("Player" + p);
+			root.transform.localPosition = new Vector3(p == 1 ? 0 : 2000, 0, 0);
+			TowerManager manager = managers[p - 1] = root.AddComponent<TowerManager>();
+			manager.playerNumberManager = p;
+			manager.dogModel = dog;
+			root.AddComponent<BoxCollider>().size = new Vector3(512, 768, 1);
+			TowerMultiScoreUI bar = root.AddComponent<TowerMultiScoreUI>();
+			bar.empty = new Color(1, 1, 1, 0.3f);
+			bar.full = p == 1 ? new Color(1f, 0.3f, 0.3f, 1f) : new Color(0.3f, 0.3f, 1f, 1f);
+			bar.rootCaseP1 = cases[0];
+			bar.rootCaseP2 = cases[1];
+			bar.uiSlider = p == 1 ? slider : obj("SliderP2", root);
+			bar.differenceHeightMax = 5;
+
+			Camera camera = Scenes.camera("CameraP" + p, root, -1);
+			manager.cameraMover = camera.gameObject.AddComponent<MoveThisToPosition>();
+			manager.cameraMover.time = 1f;
+			manager.cameraMover.typeTransition = iTween.EaseType.easeOutQuad;
+			BackgroundMover background = obj("Background", obj("SkyRoot", camera.gameObject)).AddComponent<BackgroundMover>();
+			background.sky = sky;
+			background.cameraGame = camera.gameObject;
+			background.objectInSky = skyObjects;
+			background.ySky = 768f;
+			background.zDecal = 1f;
+			background.speedAscension = 0.45f;
+			background.frequenceObjectInSky = 5f;
+			background.numbrePremadeSkyObject = 3;
+
+			CalibrateRope rope = manager.rope = obj("Rope", root).AddComponent<CalibrateRope>();
+			rope.startY = 300f;
+			rope.endY = 100000f;
+			rope.speedRopeHonrizontal = new[] { 3f, 2.5f, 2f };
+			rope.speedRopeRotation = new[] { 2f, 1.6f, 1.2f };
+			rope.gameObject.AddComponent<TweenPosition>().style = UITweener.Style.PingPong;
+			TweenRotation swing = rope.gameObject.AddComponent<TweenRotation>();
+			swing.style = UITweener.Style.PingPong;
+			swing.from = new Vector3(0, 0, -35);
+			swing.to = new Vector3(0, 0, 35);
+			manager.hangPosition = new Vector3(0, -250, 0);
+
+			PitchCompute tower = manager.tower = obj("TowerP" + p, root).AddComponent<PitchCompute>();
+			tower.transform.localPosition = new Vector3(0, -330, 0);
+			tower.forceRotationPitchDifficulty = new[] { 2f, 3f, 4f };
+			tower.forceRotationPitchReturnedDifficulty = new[] { 1f, 1.5f, 2f };
+			tower.gameObject.AddComponent<TweenRotation>().style = UITweener.Style.PingPong;
+			manager.baseBlock = obj("Base", tower.gameObject).AddComponent<TowerBlock>();
+			manager.baseBlock.isValid = true;
+			manager.baseBlock.transform.localPosition = new Vector3(0, 30, 0);
+			manager.baseBlock.transform.localScale = new Vector3(100, 60, 1);
+
+			RembardeCreator railings = obj("Railings", root).AddComponent<RembardeCreator>();
+			railings.baseRembarde = sprite("Railing", railings.gameObject, "railing").gameObject;
+			railings.decalOnY = 200f;
+			railings.number = 10;
+		}
+		managers[0].opponentManager = managers[1];
+		managers[1].opponentManager = managers[0];
+	}
+}

@@ -18,6 +18,7 @@ public static partial class Scenes
 		Engine.register("SlidingPuzzle", slidingPuzzle);
 		Engine.register("Memory", memory);
 		Engine.register("WhackAMole", whackAMole);
+		Engine.register("Tower", tower);
 	}
 
 	#region helpers
