@@ -11,11 +11,9 @@ public delegate void FacebookDelegate(FBResult result);
 public class FBResult
 {
 	public string Text { get; private set; }
-	public string Error { get; private set; }
-	public FBResult(string text, string error = null)
+	public FBResult(string text)
 	{
 		Text = text;
-		Error = error;
 	}
 }
 

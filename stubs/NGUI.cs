@@ -107,8 +107,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 
-	public float tweenFactor { get { return mFactor; } }
-
 	void Update()
 	{
 		float delta = ignoreTimeScale ? Engine.frameTime : Time.deltaTime;

@@ -162,13 +162,19 @@ public class PuzzleTests
 		}
 	}
 
+	static Play solved()
+	{
+		Play play = start("SlidingPuzzle", "EASY", "1");
+		play.run("click Start");
+		solve(play, 3);
+		return play;
+	}
+
 	[Fact]
 	public void ThePopupShowsTheTimeLightsTheMedalsWonAndTheGalleryShowsThem()
 	{
-		using (Play play = start("SlidingPuzzle", "EASY", "1"))
+		using (Play play = solved())
 		{
-			play.run("click Start");
-			solve(play, 3);
 			play.run("wait 0.5");
 			string time = Play.get<UILabel>("TimeMin").text + ":" + Play.get<UILabel>("TimeSec").text;
 			ScoreManager.Medal won = ScoreUI.instance.medalWon;
@@ -191,10 +197,8 @@ public class PuzzleTests
 	[Fact]
 	public void HoldingShareThreeSecondsPostsTheTimeAndAShortPressShowsTheParentalControl()
 	{
-		using (Play play = start("SlidingPuzzle", "EASY", "1"))
+		using (Play play = solved())
 		{
-			play.run("click Start");
-			solve(play, 3);
 			play.run("wait 6");
 			string time = Play.get<UILabel>("Min").text + ":" + Play.get<UILabel>("Sec").text;
 			string log = play.run("hold Share 3");

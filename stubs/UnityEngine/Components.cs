@@ -123,8 +123,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collision { }
@@ -152,7 +150,6 @@ namespace UnityEngine
 					{
 						best = d;
 						hitInfo.collider = box;
-						hitInfo.distance = d;
 					}
 				}
 			}
@@ -166,12 +163,11 @@ namespace UnityEngine
 	public class Rigidbody : MonoBehaviour
 	{
 		public bool useGravity = true;
-		public bool isKinematic;
 		public Vector3 velocity;
 
 		void Update()
 		{
-			if (!useGravity || isKinematic) return;
+			if (!useGravity) return;
 			velocity += Physics.gravity * Time.deltaTime;
 			transform.position += velocity * Time.deltaTime;
 		}
@@ -323,12 +319,6 @@ namespace UnityEngine
 			return values.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			int value;
-			return int.TryParse(GetString(key), out value) ? value : defaultValue;
-		}
-
 		public static void SetString(string key, string value)
 		{
 			values[key] = value;
@@ -386,13 +376,12 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+	public enum KeyCode { Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}

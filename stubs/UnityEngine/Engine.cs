@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal static int building;
 		internal static int frameCount;
 		static string pendingLevel;
-		static AsyncOperation pendingOperation;
 		static Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static List<string> levelOrder = new List<string>();
 		static Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
@@ -109,15 +108,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.awoken && !b.destroyed && b.gameObject.activeInHierarchy)
 					send(b, "OnLevelWasLoaded", Application.loadedLevel, true);
-			if (pendingOperation != null) pendingOperation.isDone = true;
-			pendingOperation = null;
 		}
 
 		internal static AsyncOperation queueLevel(string level)
 		{
 			pendingLevel = level;
-			pendingOperation = new AsyncOperation();
-			return pendingOperation;
+			return new AsyncOperation();
 		}
 
 		static bool running(MonoBehaviour b)
@@ -378,20 +374,16 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float timeScale = 1f;
-		public static float realtimeSinceStartup { get; private set; }
-		internal static float unscaledDeltaTime;
 
 		internal static void step()
 		{
-			unscaledDeltaTime = Engine.frameTime;
 			deltaTime = Engine.frameTime * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += Engine.frameTime;
 		}
 
 		internal static void reset()
 		{
-			time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0;
+			time = deltaTime = 0;
 			timeScale = 1f;
 		}
 	}

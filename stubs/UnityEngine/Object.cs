@@ -59,8 +59,6 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(c)) found.Add(c);
 			return found.ToArray();
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
@@ -157,8 +155,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name + "!");
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.objects)
@@ -167,7 +163,6 @@ namespace UnityEngine
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object
@@ -179,19 +174,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } internal set { mGameObject = value; } }
 		public Transform transform { get { return mGameObject.transform; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			mGameObject.SendMessage(methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component
@@ -228,11 +216,6 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, time = Time.time + time });
 		}
 
-		public void CancelInvoke(string methodName)
-		{
-			Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-		}
-
 		/// <summary>
 		/// Runs the routine at once up to its first yield; it then resumes once a frame, or once
 		/// its WaitForSeconds has passed in scaled time.
@@ -264,8 +247,6 @@ namespace UnityEngine
 			foreach (Coroutine c in Engine.routines)
 				if (c.owner == (object)this) c.done = true;
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class WaitForSeconds
@@ -276,8 +257,6 @@ namespace UnityEngine
 
 	public class AsyncOperation
 	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
