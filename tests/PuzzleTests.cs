@@ -76,7 +76,7 @@ public class PuzzleTests
 		Assert.NotEqual(place, card.actualPlace);
 	}
 
-	public static void solve(Play play, int width, string grid = "Grid", string suffix = "")
+	static void solve(Play play, int width, string grid = "Grid", string suffix = "")
 	{
 		foreach (string tile in solution(grid + suffix, width)) slide(play, tile, suffix);
 	}
