@@ -140,7 +140,7 @@ public class Host
 		wait(Engine.frameTime);
 	}
 
-	static Vector3 screenPoint(GameObject go)
+	public static Vector3 screenPoint(GameObject go)
 	{
 		foreach (Object o in Object.FindObjectsOfType(typeof(Camera)))
 		{

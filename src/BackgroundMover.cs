@@ -48,7 +48,7 @@ public class BackgroundMover : MonoBehaviour {
         if(GameManager.instance.numberOfPlayer > 1) {
             // Each player's camera gets half the screen width, left for player 1 and right for
             // player 2.
-            camera.pixelRect = new Rect(( transform.root.GetComponent<TowerManager>().playerNumberManager == 1  ? 0.0f : Screen.width * 0.5f), 0, Screen.width * 0.5f, Screen.width * 1.0f );
+            camera.pixelRect = new Rect(( transform.root.GetComponent<TowerManager>().playerNumberManager == 1  ? 0.0f : Screen.width * 0.5f), 0, Screen.width * 0.5f, Screen.height * 1.0f );
         }
 
        //Laisse des objets premade aux départ

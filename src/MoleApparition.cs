@@ -58,6 +58,7 @@ public class MoleApparition : MonoBehaviour {
 	}
 	public void onGameStop(){
 		iTween.Stop(gameObject);
+		spriteIsMoving=false;
 		gameStarted=false;
 		transform.localPosition=positionHeroHide;
 		thisSprite.fillAmount=0;
@@ -108,7 +109,7 @@ public class MoleApparition : MonoBehaviour {
 		ht.Add("oncomplete","onCompleteAnim");
 		ht.Add("oncompletetarget",gameObject);
 		iTween.MoveTo(gameObject,ht);
-		// Update ignores this mole until onCompleteAnim clears the flag.
+		// Update ignores this mole until onCompleteAnim or onGameStop clears the flag.
 		spriteIsMoving=true;
 		isUp=true;
 	}

@@ -26,6 +26,7 @@ public class MoleCharacter : MonoBehaviour {
 		//Avoid null value if there is several mole
 		goodCharacters.RemoveAll(c=>c==null);
 		badCharacters.RemoveAll(c=>c==null);
+		bonusCharacters.RemoveAll(c=>c==null);
 		
 		moleCollider=GetComponent<MoleCollider>();
 		moleApparition=GetComponent<MoleApparition>();

@@ -70,6 +70,7 @@ public class PlaceGallery : MonoBehaviour {
 			anim.Add("islocal",true);
 			iTween.ScaleTo(indicator,anim);
 			if(rc.discovered){
+				previewBoard.transform.parent.FindChild("BG").GetComponent<Collider>().enabled=true;
 				previewBoard.enabled=true;
 				previewBoard.mainTexture=rc.GetComponent<UITexture>().mainTexture;
 				previewBoard.GetComponent<TweenScale>().Reset();

@@ -57,7 +57,7 @@ public class SlidingPuzzleManager : MonoBehaviour {
     private RaycastHit hit = new RaycastHit();
     private int taquinObjectMask;
 
-    private Dictionary<Touch, SlidingCard> rayLink;
+    private Dictionary<int, SlidingCard> rayLink;
     private SlidingCard selected;
     private bool objectMove = false;
     private bool roll = false;
@@ -82,7 +82,7 @@ public class SlidingPuzzleManager : MonoBehaviour {
         setPhoto("taquin_" + snapName);
         setSnapshot("snapshot_" + snapName);
         ray = new Ray();
-        rayLink = new Dictionary<Touch, SlidingCard>();
+        rayLink = new Dictionary<int, SlidingCard>();
         taquinObjectMask = 1 << LayerMask.NameToLayer("Player1Object");
         sizeX = numberCaseHorizontal[ (int) GameManager.instance.difficulty];
         sizeY = numberCaseVertical[(int)GameManager.instance.difficulty];
@@ -248,18 +248,18 @@ public class SlidingPuzzleManager : MonoBehaviour {
 
                 if(Physics.Raycast(ray, out hit, 10000f, taquinObjectMask)) {
                     SlidingCard script = hit.collider.gameObject.GetComponent<SlidingCard>();
-                    if (!rayLink.ContainsKey(touch)) {
-                        rayLink.Add(touch, script);
+                    if (!rayLink.ContainsKey(touch.fingerId)) {
+                        rayLink.Add(touch.fingerId, script);
                     }
-                    else if (rayLink[touch] != script) {
-                        if (script.isEmpty && isClose(script.actualPlace, rayLink[touch].actualPlace)) {
+                    else if (rayLink[touch.fingerId] != script) {
+                        if (script.isEmpty && isClose(script.actualPlace, rayLink[touch.fingerId].actualPlace)) {
                             Vector3 last = script.transform.position;
-                            moveCaseTo(script.gameObject, rayLink[touch].transform.position);
-                            moveCaseTo(rayLink[touch].gameObject, last);
+                            moveCaseTo(script.gameObject, rayLink[touch.fingerId].transform.position);
+                            moveCaseTo(rayLink[touch.fingerId].gameObject, last);
 
                             int place = script.actualPlace;
-                            script.actualPlace = rayLink[touch].actualPlace;
-                            rayLink[touch].actualPlace = place;
+                            script.actualPlace = rayLink[touch.fingerId].actualPlace;
+                            rayLink[touch.fingerId].actualPlace = place;
                             if (GameManager.instance.numberOfPlayer < 2) {
                                 rollBoard();
                                 
@@ -281,20 +281,20 @@ public class SlidingPuzzleManager : MonoBehaviour {
     
                         }
                         else {
-                            rayLink[touch] = script;
+                            rayLink[touch.fingerId] = script;
                         }
 
                     }
                 }
                 else {
-                    if (rayLink.ContainsKey(touch)) {
-                        rayLink.Remove(touch);
+                    if (rayLink.ContainsKey(touch.fingerId)) {
+                        rayLink.Remove(touch.fingerId);
                     }
                 }
             }
             else {
-                if (rayLink.ContainsKey(touch)) {
-                    rayLink.Remove(touch);
+                if (rayLink.ContainsKey(touch.fingerId)) {
+                    rayLink.Remove(touch.fingerId);
                 }
             }
         }

@@ -12,7 +12,7 @@ public class Tooltip : MonoBehaviour {
 		int ctrPower=calcPowerRequired(number,26f);
 		for(int i=ctrPower;i>=0;i--){
 			if(i!=0){
-				convertion+=System.Convert.ToChar(65+(int)((number/Mathf.Pow(26f,i))-(26*(ctrPower-i)))).ToString();
+				convertion+=System.Convert.ToChar(65+(int)(number/Mathf.Pow(26f,i))%26).ToString();
 			}
 			else{
 				convertion+=System.Convert.ToChar(65+(int)(number%26)).ToString();

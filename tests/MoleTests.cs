@@ -80,6 +80,24 @@ public class MoleTests
 	}
 
 	[Fact]
+	public void AnEmptySlotInTheBonusListIsNeverPicked()
+	{
+		using (Play play = new Play().menu())
+		{
+			play.run("click WhackAMole", "click EASY", "click 1", "click Start");
+			while (Application.loadedLevelName != "WhackAMole") Engine.frame();
+			foreach (MoleCharacter mole in Object.FindObjectsOfType(typeof(MoleCharacter)))
+			{
+				mole.bonusCharacters.Add(null);
+				mole.chanceToBeBonusDifficulty = new[] { 100f, 100f, 100f };
+			}
+			play.run("wait 3", "click Start", "wait 3");
+			Assert.DoesNotContain("Exception", play.transcript.ToString());
+			tapSoon(play, m => m.isBonus);
+		}
+	}
+
+	[Fact]
 	public void LosingEveryLifePlaysTheLoseMovieAndThePopup()
 	{
 		using (Play play = PuzzleTests.start("WhackAMole", "HARD", "1"))

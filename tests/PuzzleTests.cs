@@ -96,6 +96,17 @@ public class PuzzleTests
 					Assert.Equal(place, card.actualPlace);
 					break;
 				}
+			SlidingCard next = Host.find(solution("Grid", 3)[0], false).GetComponent<SlidingCard>();
+			int from = next.actualPlace;
+			Touch touch = new Touch { position = (Vector2)Host.screenPoint(next.gameObject) };
+			Input.touch(touch);
+			play.run("wait 0.1");
+			touch.phase = TouchPhase.Moved;
+			touch.position = (Vector2)Host.screenPoint(empty.gameObject);
+			Input.touch(touch);
+			play.run("wait 0.1");
+			Input.touch();
+			Assert.NotEqual(from, next.actualPlace);
 			solve(play, 3);
 			play.run("wait 0.5");
 			Assert.Equal("ptider_win", Play.get<UISprite>("CharacterP1").spriteName);

@@ -73,6 +73,7 @@ public class RulesTests
 		Assert.Equal("aaaaA", Tooltip.convertNumberToLetter(0));
 		Assert.Equal("aaaaZ", Tooltip.convertNumberToLetter(25));
 		Assert.Equal("aaaBA", Tooltip.convertNumberToLetter(26));
+		Assert.Equal("aaCBW", Tooltip.convertNumberToLetter(1400));
 	}
 
 	[Fact]

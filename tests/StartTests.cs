@@ -90,14 +90,18 @@ public class StartTests
 	{
 		using (Play play = new Play())
 		{
-			play.menu().run("click Gallery", "wait 3");
+			play.menu();
+			GalleryManager.instance.validCondition(GalleryManager.LevelsGallery.SLIDINGPUZZLE, ScoreManager.Medal.BRONZE, GameManager.Difficulty.EASY);
+			play.run("click Gallery", "wait 3");
 			Assert.Equal("Gallery", Application.loadedLevelName);
 			for (int i = 1; i <= 36; i++)
-				Assert.Equal(new Color(0, 0, 0, 0.6f), Play.get<UITexture>("Reward" + i.ToString("00")).color);
+				Assert.Equal(i == 3 ? Color.white : new Color(0, 0, 0, 0.6f), Play.get<UITexture>("Reward" + i.ToString("00")).color);
 
 			play.run("click Reward05");
 			Assert.Equal("To unlock this picture, win the silver medal in \"Sliding puzzle\" (Normal)", Play.get<UILabel>("LabelIndicator").text);
 			play.run("click Reward05");
+			Assert.Null(Host.find("Indicator", false));
+			play.run("click Reward05", "click Reward03", "click BG");
 			Assert.Null(Host.find("Indicator", false));
 			play.run("click Back", "wait 3");
 			Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -77,6 +77,7 @@ public class TowerTests
 		using (Play play = PuzzleTests.start("Tower", "EASY", "2"))
 		{
 			play.run("click Start");
+			Assert.Equal(new Rect(Screen.width * 0.5f, 0, Screen.width * 0.5f, Screen.height), Play.get<Camera>("CameraP2").pixelRect);
 			drop(play, 2, true);
 			Assert.Single(manager(2).getAllCube());
 			Assert.Empty(manager(1).getAllCube());

@@ -382,12 +382,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
+		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
 	/// <summary>
-	/// What the player does this frame, set by the host through press, release and the mouse.
+	/// What the player does this frame, set by the host through press, release, the mouse and touch.
 	/// </summary>
 	public static class Input
 	{
@@ -395,7 +396,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static bool mouseHeld;
 		public static Vector3 mousePosition { get; private set; }
-		public static Touch[] touches { get { return new Touch[0]; } }
+		public static Touch[] touches { get; private set; } = new Touch[0];
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -414,6 +415,8 @@ namespace UnityEngine
 			mousePosition = position;
 		}
 
+		public static void touch(params Touch[] current) { touches = current; }
+
 		internal static void endFrame() { down.Clear(); }
 
 		internal static void reset()
@@ -421,6 +424,7 @@ namespace UnityEngine
 			held.Clear();
 			down.Clear();
 			mouseHeld = false;
+			touches = new Touch[0];
 		}
 	}
 
