@@ -43,6 +43,10 @@ public class Events : MonoBehaviour
 		{
 			mInst = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+		}
 		DontDestroyOnLoad(this);
 	}
 	

@@ -23,6 +23,10 @@ public class FacebookManager : MonoBehaviour
 		{
 			mInst = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+		}
 		
 		DontDestroyOnLoad(this);
 

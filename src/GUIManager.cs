@@ -29,6 +29,10 @@ public class GUIManager : MonoBehaviour {
 		{
 			mInst = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+		}
 		DontDestroyOnLoad(this);
 	}
 	

@@ -43,6 +43,10 @@ public class GalleryManager : MonoBehaviour
 		{
 			mInst = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+		}
 		
 		sizeLevel = System.Enum.GetNames(typeof(LevelsGallery)).Length;
 		sizeDifficulty = System.Enum.GetNames(typeof(GameManager.Difficulty)).Length;

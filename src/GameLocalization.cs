@@ -25,6 +25,10 @@ public class GameLocalization : MonoBehaviour
 		{
 			mInst = this;
 		}
+		else
+		{
+			Destroy(gameObject);
+		}
 		DontDestroyOnLoad(this);
 	}
 

@@ -49,7 +49,7 @@ public class PlaceGallery : MonoBehaviour {
 	public void askMore(GameObject caller){
 		// Tapping the same reward twice closes the indicator and forgets the caller, so a third
 		// tap opens it again.
-		if(caller==exCaller)
+		if(caller==exCaller && indicator.activeInHierarchy)
 		{
 			indicator.SetActive(false);
 			exCaller=null;

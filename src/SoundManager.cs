@@ -16,6 +16,7 @@ public class SoundManager : MonoBehaviour
     void Awake()
     {
         if (mInst == null) mInst = this; //si je suis le seul je m'instancie
+        else Destroy(gameObject);
         DontDestroyOnLoad(gameObject); //je ne veux pas me faire detruire entre les scenes
 
         // Every enum value gets an entry so lookups by type never miss.

@@ -27,6 +27,7 @@ public class SpriteAnimationPlane : MonoBehaviour
 	public void restart(){
 		// Clears the texture before replaying so the old last frame does not stay visible.
 		renderer.material.mainTexture = null;
+		StopAllCoroutines();
 		StartCoroutine(animSprite());
 	}
 }

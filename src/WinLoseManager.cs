@@ -8,6 +8,7 @@ public class WinLoseManager : MonoBehaviour {
     void Awake()
     {
         if (mInst == null) mInst = this; //si je suis le seul je m'instancie
+        else Destroy(gameObject);
         DontDestroyOnLoad(gameObject); //je ne veux pas me faire detruire entre les scenes
     }
     #endregion
