@@ -56,7 +56,7 @@ public class EndingPopupMemory : MonoBehaviour
 		// Medal enum values from 0 up to NONE are used both as indices and as child names, so
 		// each objective child must be named exactly like its enum value.
 		for (int i=0; i<(int)ScoreManager.Medal.NONE; i++) {
-			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text = "<" + ScoreManager.instance.getGoalMedal ((ScoreManager.Medal)i).ToString () + ""; 	
+			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text = "<" + ScoreManager.instance.getGoalMedal ((ScoreManager.Medal)i).ToString (); 	
 		}
 
 		//play facebook only singLe player

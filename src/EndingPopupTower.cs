@@ -42,7 +42,7 @@ public class EndingPopupTower : MonoBehaviour
 		// Objective children are found by the Medal enum names, so renaming one in the scene
 		// breaks this lookup.
 		for (int i=0; i<(int)ScoreManager.Medal.NONE; i++) {
-			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text =""+ ScoreManager.instance.getGoalMedal((ScoreManager.Medal)i).ToString ()+" pts"; 	
+			objectiveRoot.transform.FindChild (((ScoreManager.Medal)i).ToString ()).GetComponent<UILabel> ().text = ScoreManager.instance.getGoalMedal((ScoreManager.Medal)i).ToString ()+" pts"; 	
 		}
 		
 		//play facebook only singLe player

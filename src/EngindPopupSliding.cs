@@ -37,7 +37,7 @@ public class EngindPopupSliding : MonoBehaviour
 		for(int i=0;i<(int)ScoreManager.Medal.NONE;i++){
 			// Goals are time limits, so they are shown with "<" and the manager's own string
 			// formatting.
-			objectiveRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UILabel>().text ="<"+ ScoreManager.instance.getMedalGoalToString((ScoreManager.Medal)i).ToString(); 
+			objectiveRoot.transform.FindChild(((ScoreManager.Medal)i).ToString()).GetComponent<UILabel>().text ="<"+ ScoreManager.instance.getMedalGoalToString((ScoreManager.Medal)i); 
 		}
 
 		if (GameManager.instance.numberOfPlayer>1) {

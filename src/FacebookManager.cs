@@ -89,11 +89,9 @@ public class FacebookManager : MonoBehaviour
 	{
 		if(FB.IsLoggedIn)
 		{
-			string linkURL = postLink;
-			
 			FB.Feed(
 				 toUser: "",
-				 link: linkURL,
+				 link: postLink,
 				 linkName: postLinkName,
 				 linkCaption: postCaption,
 				 linkDescription: postDescription,

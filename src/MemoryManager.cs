@@ -176,8 +176,7 @@ public class MemoryManager : MonoBehaviour
 				{
 					if (GameManager.instance.numberOfPlayer > 1) {
                         Events.instance.FireScoreGainEvent(1, playerTurn);
-                        int nPlayer = ScoreManager.instance.getBestPlayerScore();
-                        Events.instance.FireWinnerEvent(nPlayer);
+                        Events.instance.FireWinnerEvent(ScoreManager.instance.getBestPlayerScore());
 					} else {
                         Events.instance.FireWinnerEvent(1);
 					}

@@ -263,8 +263,7 @@ public class ScoreManager : MonoBehaviour
             case GoalType.SECONDS:
                 if (medal == Medal.NONE)
                     return "--";
-                int scoreConvert = getGoalMedal(medal);
-                return Tooltip.convetTimeToString( scoreConvert );
+                return Tooltip.convetTimeToString( getGoalMedal(medal) );
             case GoalType.SCORENEG:
                 if (medal == Medal.NONE)
                     return "--";

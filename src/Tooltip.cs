@@ -39,6 +39,6 @@ public class Tooltip : MonoBehaviour {
 	}
 	public static string convetTimeToString(int sec){
 		// 125 seconds gives "02:05"; minutes are not capped at 99.
-		return ((int)(sec/60)).ToString("00")+":"+(sec%60).ToString("00");
+		return (sec/60).ToString("00")+":"+(sec%60).ToString("00");
 	}
 }
