@@ -13,7 +13,7 @@ public class GalleryManager : MonoBehaviour
 	[HideInInspector]
 	public int sizeDifficulty;
 	[HideInInspector]
-	public int sizeScoreManager;
+	public int sizeMedal;
 	
 	public static GalleryManager instance
 	{
@@ -51,7 +51,7 @@ public class GalleryManager : MonoBehaviour
 		sizeLevel = System.Enum.GetNames(typeof(LevelsGallery)).Length;
 		sizeDifficulty = System.Enum.GetNames(typeof(GameManager.Difficulty)).Length;
 		// The medal dimension leaves out NONE, so the medal enum values index it directly.
-		sizeScoreManager = System.Enum.GetNames(typeof(ScoreManager.Medal)).Length - 1;//NONE removed
+		sizeMedal = System.Enum.GetNames(typeof(ScoreManager.Medal)).Length - 1;//NONE removed
 		load();
 		DontDestroyOnLoad(this);
 	}
@@ -114,12 +114,12 @@ public class GalleryManager : MonoBehaviour
 	
 	public void firstTimeTemplate()
 	{
-		template = new int[sizeLevel, sizeDifficulty, sizeScoreManager];
+		template = new int[sizeLevel, sizeDifficulty, sizeMedal];
 		for(int i = 0 ; i < sizeLevel ; i++)
 		{
 			for(int j = 0 ; j < sizeDifficulty; j++)
 			{
-				for(int k = 0 ; k < sizeScoreManager; k++)
+				for(int k = 0 ; k < sizeMedal; k++)
 				{
 					template[i,j,k]=0;	
 				}
@@ -143,7 +143,7 @@ public class GalleryManager : MonoBehaviour
 		{
 			for(int j = 0 ; j < sizeDifficulty; j++)
 			{
-				for(int k = 0 ; k < sizeScoreManager; k++)
+				for(int k = 0 ; k < sizeMedal; k++)
 				{
 					template[i,j,k]=int.Parse(dim[dimNumber]);
 					dimNumber++;
@@ -160,11 +160,11 @@ public class GalleryManager : MonoBehaviour
 		{
 			for(int j = 0 ; j < sizeDifficulty ; j++)
 			{
-				for(int k = 0 ; k < sizeScoreManager ; k++)
+				for(int k = 0 ; k < sizeMedal ; k++)
 				{
 					toReturn+=""+template[i,j,k];
 					// There is a comma after every value except the last one.
-					if(i!=sizeLevel-1 || j!=sizeDifficulty-1 || k!=sizeScoreManager-1)
+					if(i!=sizeLevel-1 || j!=sizeDifficulty-1 || k!=sizeMedal-1)
 					{
 						toReturn+=",";
 					}

@@ -71,15 +71,15 @@ public class MemoryManager : MonoBehaviour
 				card.transform.localScale = Vector3.one;
 				card.transform.localPosition = availablePlace[0].localPosition;
 
-				Vector3 quaternion = new Vector3(0,0, Random.Range(-10f,10f)); //z rotation
-				card.transform.Rotate(quaternion);
+				Vector3 rotation = new Vector3(0,0, Random.Range(-10f,10f)); //z rotation
+				card.transform.Rotate(rotation);
 
 				GameObject hole = Instantiate(cardHole, transform.position, transform.rotation) as GameObject;
 				hole.transform.parent = cardContener.transform;
 				hole.transform.localScale = Vector3.one;
 				hole.transform.localPosition = card.transform.localPosition + Vector3.forward * 10;
 
-				hole.transform.Rotate(quaternion);
+				hole.transform.Rotate(rotation);
 				availablePlace.RemoveAt(0);
 
 				CardMemory cardScript = card.GetComponent<CardMemory>();
@@ -264,8 +264,8 @@ public class MemoryManager : MonoBehaviour
 
 				Vector3 pos1 = firstCard.transform.position;
 				Vector3 pos2 = secondCard.transform.position;
-				Vector3 quat1 = firstCard.transform.eulerAngles;
-				Vector3 quat2 = secondCard.transform.eulerAngles;
+				Vector3 angles1 = firstCard.transform.eulerAngles;
+				Vector3 angles2 = secondCard.transform.eulerAngles;
 
 				Hashtable ht1 = new Hashtable();
 				ht1.Add("time", 1f);
@@ -281,13 +281,13 @@ public class MemoryManager : MonoBehaviour
 
 				Hashtable htr1 = new Hashtable();
 				htr1.Add("time", 0.5f);
-				htr1.Add("rotation", quat2);
+				htr1.Add("rotation", angles2);
 				htr1.Add("easetype", iTween.EaseType.easeOutQuad);
 				iTween.RotateTo(firstCard.gameObject, htr1);
 
 				Hashtable htr2 = new Hashtable();
 				htr2.Add("time", 0.5f);
-				htr2.Add("rotation", quat1);
+				htr2.Add("rotation", angles1);
 				htr2.Add("easetype", iTween.EaseType.easeOutQuad);
 				iTween.RotateTo(secondCard.gameObject, htr2);
 			}

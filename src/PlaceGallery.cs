@@ -13,12 +13,12 @@ public class PlaceGallery : MonoBehaviour {
 	void Start () {
 	
 		// Reward children are named Reward01, Reward02... in level, then difficulty, then medal
-		// order, so the scene must hold sizeLevel*sizeDifficulty*sizeScoreManager of them in that
+		// order, so the scene must hold sizeLevel*sizeDifficulty*sizeMedal of them in that
 		// sequence.
 		int index=1;
 		for(int i = 0 ; i < GalleryManager.instance.sizeLevel ; i++){
 			for(int j = 0 ; j < GalleryManager.instance.sizeDifficulty ; j++){
-				for(int k = 0 ; k < GalleryManager.instance.sizeScoreManager ; k++){
+				for(int k = 0 ; k < GalleryManager.instance.sizeMedal ; k++){
 					UITexture target=transform.FindChild("Reward"+index.ToString("00")).GetComponent<UITexture>();
 					target.gameObject.GetComponent<RewardContainer>().init((GalleryManager.LevelsGallery)i,(ScoreManager.Medal)k,(GameManager.Difficulty)j);
 					target.mainTexture=GalleryManager.instance.getTextureForCondition((GalleryManager.LevelsGallery)i,(ScoreManager.Medal)k,(GameManager.Difficulty)j);

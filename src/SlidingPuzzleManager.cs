@@ -397,18 +397,18 @@ public class SlidingPuzzleManager : MonoBehaviour {
 
     /// <summary>
     /// Returns the first player (1-based) whose cards all sit on their realPlace, or 0 if no one
-    /// has finished. isComplete really means "still has a misplaced card".
+    /// has finished.
     /// </summary>
     int getPlayerCompleted() {
         for(int i = 1; i <= GameManager.instance.numberOfPlayer; i++) {
-            bool isComplete = false;
+            bool hasMisplacedCard = false;
             IEnumerable<SlidingCard> selectedCard = cardInstanciate.Where(c => c.player == i);
             foreach(var item in selectedCard) {
                 if(item.actualPlace != item.realPlace) {
-                    isComplete = true;
+                    hasMisplacedCard = true;
                 }
             }
-            if(!isComplete) {
+            if(!hasMisplacedCard) {
                 return i;
             }
         }
