@@ -87,9 +87,9 @@ public class GalleryManager : MonoBehaviour
 		// Only solo games unlock pictures, and a NONE medal unlocks nothing.
 		if(GameManager.instance.numberOfPlayer<2 && medal != ScoreManager.Medal.NONE)
 		{
-			// This marks the given medal index and every index above it up to 2. For example,
+			// This marks the given medal index and every index above it up to bronze. For example,
 			// medal 1 sets indices 1 and 2.
-			for(int i = (int)medal ; i <= 2 ; i++)
+			for(int i = (int)medal ; i <= (int)ScoreManager.Medal.BRONZE ; i++)
 				template[(int)lvl, (int)difficulty, i ] = 1;
 			
 			save();

@@ -55,7 +55,7 @@ public class MemoryManager : MonoBehaviour
 			UITurn.instance.changeTurn (playerTurn);
 		}
 
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < (int)ScoreManager.Medal.NONE; i++) {
 			// Each goal is a multiple of 5: with 6 pairs, goals are ((18+0)/5 + 1)*5 = 20,
 			// ((18+6)/5 + 1)*5 = 25 and ((18+12)/5 + 1)*5 = 35.
 			ScoreManager.instance.goals[i] = ((int)(((numberOfPair*3) + (i*numberOfPair) )/5f) + 1) * 5;
