@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 5 and 9 on the memory, from the menu as the host runs it.
+/// The memory and its ending popup, from the menu as the host runs it.
 /// </summary>
 public class MemoryTests
 {

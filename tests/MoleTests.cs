@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 6 and 9 on the whack-a-mole, from the menu as the host runs it.
+/// The whack-a-mole and its ending popup, from the menu as the host runs it.
 /// </summary>
 public class MoleTests
 {

@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4, 8, 9 and 11 on the sliding puzzle, from the menu as the host runs it.
+/// The sliding puzzle, the HUD and pause, its ending popup and the share button, from the menu
+/// as the host runs it.
 /// </summary>
 public class PuzzleTests
 {

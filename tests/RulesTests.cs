@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, on objects made without a scene.
+/// The rules the games rest on, on objects made without a scene.
 /// </summary>
 public class RulesTests
 {

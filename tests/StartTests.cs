@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3, 10, 12 and 13, from the start as the host runs it.
+/// The boot, the language, the menu, the gallery, the parents' link and the volumes, from the
+/// start as the host runs it.
 /// </summary>
 public class StartTests
 {

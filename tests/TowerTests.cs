@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7 and 9 on the tower, from the menu as the host runs it.
+/// The tower and its ending popup, from the menu as the host runs it.
 /// </summary>
 public class TowerTests
 {
